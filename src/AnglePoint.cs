@@ -39,7 +39,7 @@ public class AnglePoint : MonoBehaviour
     public void TurnMapOn()
     {
 
-        Debug.Log("Map point " + CURRENT_MAPPOINT_REF + " selected");
+        Debug.Log("Map point " + mapPointReference + " selected");
 
         //check if already on if yes skip
         bool lightUp = gameObject.GetComponent<Animator>().GetBool("lightUp");

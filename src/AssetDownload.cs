@@ -61,12 +61,10 @@ public class AssetDownload : MonoBehaviour
         // Wait for download to complete
         yield return www.Send();
 
-        // On failure downloadInProgress stays true, so the progress text keeps updating from this
-        // request.
+        downloadInProgress = false;
+        txtDownload.text = string.Empty;
         if (www.isDone && string.IsNullOrEmpty(www.error))
         {
-            downloadInProgress = false;
-            txtDownload.text = string.Empty;
             // assign texture
             DLOG.text = DLOG.text + "\n file download successful";
 
