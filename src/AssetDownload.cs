@@ -84,6 +84,7 @@ public class AssetDownload : MonoBehaviour
         {
             DLOG.text = DLOG.text + "\n" + www.error;
         }
+        www.Dispose();
 
         int nextDownload = downloadOrder + 1;
 
