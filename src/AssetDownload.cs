@@ -98,10 +98,9 @@ public class AssetDownload : MonoBehaviour
             if (assetDownload.downloadOrder == nextDownload)
             {
                 //Start next download.
-                IEnumerator nextloadAssetBundleURLCoroutine = assetDownload.load_img_url();
                 // Started on this component, so the next download lives as long as this object
                 // rather than the target.
-                StartCoroutine(nextloadAssetBundleURLCoroutine);
+                StartCoroutine(assetDownload.load_img_url());
             }
         }
     }
